@@ -56,6 +56,17 @@ namespace CaltaLio.Tests
         }
 
         [Fact]
+        public void EachMenuEntryShowsItsChart()
+        {
+            foreach (var item in MenuItems.Items)
+            {
+                Run("menu", "tap " + item.Title);
+                var html = ((HtmlWebViewSource)phone.OnScreen.FindByName<WebView>("webView").Source).Html;
+                Assert.Contains($"<h1>{item.Title}</h1>", html);
+            }
+        }
+
+        [Fact]
         public void EachAppearanceOfAPageShowsAnInterstitial()
         {
             Assert.Single(output.ToString().Split(Environment.NewLine), AdLine);
