@@ -89,6 +89,7 @@ namespace CaltaLio.CalculatorsPage
 			if (string.IsNullOrWhiteSpace(QuiltWidth) ||
 				string.IsNullOrWhiteSpace(QuiltHeight))
 			{
+				IsResultVisible = false;
 				Result = invalidResult;
 				return;
 			}

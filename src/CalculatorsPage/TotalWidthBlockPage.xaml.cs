@@ -102,6 +102,7 @@ namespace CaltaLio.CalculatorsPage
             // Missing or whitespace-only input is rejected before any parsing.
             if (string.IsNullOrWhiteSpace(QuiltWidth) || string.IsNullOrWhiteSpace(QuiltNumber) || string.IsNullOrWhiteSpace(SeamsNumber))
             {
+                IsResultVisible = false;
                 Result = invalidMessage;
                 return;
             }

@@ -66,6 +66,50 @@ namespace CaltaLio.Tests
             }
         }
 
+        /// <summary>
+        /// Each calculator with the example in its page's comment: entry, the result, the entries.
+        /// </summary>
+        public static readonly TheoryData<string, string, string[]> Calculators = new TheoryData<string, string, string[]>
+        {
+            { "The total width (or height) of a block or quilt", "24.50\"", new[] { "The width of each piece = 4.5", "The number of pieces = 6", "The number of seams = 5" } },
+            { "Total inches needed for border", "300.00\"", new[] { "Quilt Width = 60", "Quilt Height = 80", "Border Width = 5" } },
+            { "Total inches needed for binding", "244.00\"", new[] { "Quilt Width = 50", "Quilt Height = 60" } },
+            { "Number of strips to cut for binding", "4.64", new[] { "Quilt Width = 40", "Quilt Height = 50" } },
+        };
+
+        string[] Calculate(string[] fields) => Run(fields.Select(field => "type " + field).Append("tap Calculate").ToArray());
+
+        [Theory, MemberData(nameof(Calculators))]
+        public void CalculatorFromTheChartGivesItsResult(string calculator, string result, string[] fields)
+        {
+            Run("tap calculators", "tap " + calculator);
+            Assert.Equal(calculator, phone.OnScreen.Title.Trim());
+
+            Assert.Equal(new[] { "Result", result }, Calculate(fields).SkipWhile(line => line != "Result").Take(2));
+
+            Run("back");
+            Assert.IsType<CalculatorsListPage>(phone.OnScreen);
+            Assert.DoesNotContain(Run("back"), line => line.StartsWith("alert:"));
+            Assert.IsType<HtmlContentPage>(phone.OnScreen);
+        }
+
+        [Theory, MemberData(nameof(Calculators))]
+        public void CalculatorRejectsAnEmptyOrNonNumericField(string calculator, string result, string[] fields)
+        {
+            Run("tap calculators", "tap " + calculator);
+            foreach (var field in fields)
+            {
+                var placeholder = field.Split('=')[0];
+                foreach (var bad in new[] { "", "1x" })
+                {
+                    Assert.Contains(result, Calculate(fields));
+                    var screen = Calculate(new[] { placeholder + "= " + bad });
+                    Assert.Contains("Invalid parameters", screen);
+                    Assert.DoesNotContain("Result", screen);
+                }
+            }
+        }
+
         [Fact]
         public void EachAppearanceOfAPageShowsAnInterstitial()
         {
