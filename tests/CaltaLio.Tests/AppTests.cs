@@ -111,11 +111,33 @@ namespace CaltaLio.Tests
         }
 
         [Fact]
+        public void SettingsOpensFromTheChartsToolbar()
+        {
+            var chart = phone.OnScreen;
+            Assert.Equal("=== Settings ===", Run("tap Settings")[0]);
+            Assert.IsType<SettingsPage>(phone.OnScreen);
+            Run("back");
+            Assert.Same(chart, phone.OnScreen);
+        }
+
+        [Fact]
+        public void BackOnAChartAsksBeforeClosingTheApp()
+        {
+            var chart = phone.OnScreen;
+            Assert.Contains("alert: Warning: Are you sure you want to exit the app? [Yes] [No]", Run("back"));
+            Assert.DoesNotContain(Run("tap No"), line => line.StartsWith("alert:"));
+            Assert.False(phone.Closed);
+            Assert.Same(chart, phone.OnScreen);
+
+            Run("back", "tap Yes");
+            Assert.True(phone.Closed);
+        }
+
+        [Fact]
         public void EachAppearanceOfAPageShowsAnInterstitial()
         {
             Assert.Single(output.ToString().Split(Environment.NewLine), AdLine);
-            Run("tap Settings");
-            Assert.Contains(AdLine, Run("back"));
+            Assert.Contains(AdLine, Run("menu", "tap Charm Chart"));
         }
     }
 }
