@@ -11,13 +11,13 @@ namespace CaltaLio.Host
 {
     public class Phone
     {
-        public static readonly ConcurrentQueue<Action> MainThreadQueue = new ConcurrentQueue<Action>();
+        internal static readonly ConcurrentQueue<Action> MainThreadQueue = new ConcurrentQueue<Action>();
 
         static int mainThread;
 
-        public static Phone Current { get; private set; }
+        internal static Phone Current { get; private set; }
 
-        public static bool IsMainThread => Environment.CurrentManagedThreadId == mainThread;
+        internal static bool IsMainThread => Environment.CurrentManagedThreadId == mainThread;
 
         readonly List<string> screen = new List<string>();
         readonly Dictionary<string, Action> taps = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
@@ -64,7 +64,7 @@ namespace CaltaLio.Host
             var text = words.Length > 1 ? words[1].Trim() : "";
             var error = words[0] switch
             {
-                "menu" => Menu(),
+                "menu" => Do(() => ((FlyoutPage)App.MainPage).IsPresented = true),
                 "tap" => taps.TryGetValue(text, out var tap) ? Do(tap) : $"Nothing to tap is shown as \"{text}\".",
                 "type" => Type(text),
                 "back" => Do(Back),
@@ -98,12 +98,6 @@ namespace CaltaLio.Host
                 flyout.IsPresented = false;
             else if (!App.MainPage.SendBackButtonPressed())
                 Close();
-        }
-
-        string Menu()
-        {
-            ((FlyoutPage)App.MainPage).IsPresented = true;
-            return null;
         }
 
         string Type(string text)
