@@ -14,13 +14,13 @@ namespace CaltaLio
     public partial class HtmlContentPage : ContentPage, INotifyPropertyChanged
     {
         /// <summary>
-        /// The HTML is loaded on a background task, so the constructor returns before the content
+        /// The HTML is loaded later on the main thread, so the constructor returns before the content
         /// is set.
         /// </summary>
         public HtmlContentPage(string fileName)
         {
             InitializeComponent();
-            Task.Run(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 activityIndicator.IsRunning = true;
                 var source = new HtmlWebViewSource

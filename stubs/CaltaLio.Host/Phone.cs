@@ -1,6 +1,7 @@
 // Stand-in of the phone: sets Xamarin.Forms up as a platform's Forms.Init would, starts the App,
 // sends Appearing and Disappearing as a renderer does, shows alerts and prints the screen as text.
 using System.Collections.Concurrent;
+using System.ComponentModel;
 using System.Net;
 using System.Text.RegularExpressions;
 using CaltaLio.Contracts;
@@ -22,6 +23,7 @@ namespace CaltaLio.Host
         readonly List<string> screen = new List<string>();
         readonly Dictionary<string, Action> taps = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
         readonly Dictionary<string, Entry> entries = new Dictionary<string, Entry>(StringComparer.OrdinalIgnoreCase);
+        readonly HashSet<Element> watched = new HashSet<Element>();
         AlertArguments alert;
         Page shown;
         bool busy;
@@ -41,6 +43,7 @@ namespace CaltaLio.Host
         {
             Output = output;
             mainThread = Environment.CurrentManagedThreadId;
+            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
             MainThreadQueue.Clear();
             Current = this;
             App = new App();
@@ -176,8 +179,20 @@ namespace CaltaLio.Host
             answered.SetResult(result);
         }
 
+        /// <summary>
+        /// As a native view belongs to the main thread, a shown element that changes on another
+        /// thread fails, and the host says so.
+        /// </summary>
+        void Touched(object sender, PropertyChangedEventArgs e)
+        {
+            if (!IsMainThread)
+                MainThreadQueue.Enqueue(() => Output.WriteLine($"error: {sender.GetType().Name}.{e.PropertyName} changed off the main thread."));
+        }
+
         void Walk(Element element, List<string> lines)
         {
+            if (watched.Add(element))
+                element.PropertyChanged += Touched;
             if (element is VisualElement visual && !visual.IsVisible)
                 return;
             switch (element)

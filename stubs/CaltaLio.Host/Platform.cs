@@ -60,6 +60,14 @@ namespace CaltaLio.Host
         protected override void DisableTimer() { }
     }
 
+    /// <summary>
+    /// As on the phone's UI thread, what is awaited on the main thread goes on there.
+    /// </summary>
+    class MainThreadContext : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback d, object state) => Device.BeginInvokeOnMainThread(() => d(state));
+    }
+
     class PhoneInfo : DeviceInfo
     {
         public override Size PixelScreenSize => new Size(1080, 1920);

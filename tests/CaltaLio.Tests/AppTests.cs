@@ -44,6 +44,7 @@ namespace CaltaLio.Tests
         {
             var chart = Assert.IsType<HtmlContentPage>(Assert.Single(((MainPage)phone.App.MainPage).Detail.Navigation.NavigationStack));
             Assert.Same(chart, phone.OnScreen);
+            Assert.DoesNotContain("error:", output.ToString());
 
             var rows = Run("menu").Where(line => line.StartsWith("- ")).Select(line => line.Substring(2));
             Assert.Equal(new[]
