@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using CaltaLio.CalculatorsPage;
-using CaltaLio.Contracts;
 using Xamarin.Forms;
 
 namespace CaltaLio

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 
-using Xamarin.Forms;
-
 namespace CaltaLio
 {
     /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using CaltaLio.Helpers;
-using System.CodeDom.Compiler;
 
 namespace CaltaLio.CalculatorsPage
 {
