@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -11,7 +10,7 @@ using Xamarin.Forms;
 
 namespace CaltaLio
 {
-    public partial class HtmlContentPage : ContentPage, INotifyPropertyChanged
+    public partial class HtmlContentPage : ContentPage
     {
         /// <summary>
         /// The HTML is loaded later on the main thread, so the constructor returns before the content

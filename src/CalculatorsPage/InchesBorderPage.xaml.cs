@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 
 using Xamarin.Forms;
 
@@ -7,7 +6,7 @@ using CaltaLio.Helpers;
 
 namespace CaltaLio.CalculatorsPage
 {
-    public partial class InchesBorderPage : ContentPage, INotifyPropertyChanged
+    public partial class InchesBorderPage : ContentPage
     {
         string quiltWidth, quiltHeight, borderWidth, result;
         bool isResultVisible;
