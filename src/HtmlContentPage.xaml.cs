@@ -22,12 +22,10 @@ namespace CaltaLio
             Device.BeginInvokeOnMainThread(async () =>
             {
                 activityIndicator.IsRunning = true;
-                var source = new HtmlWebViewSource
+                webView.Source = new HtmlWebViewSource
                 {
                     Html = GetHtmlText(fileName),
                 };
-
-                webView.Source = source;
                 // The spinner stays on for a fixed second rather than until the page finishes
                 // rendering.
                 await Task.Delay(1000);
@@ -43,7 +41,6 @@ namespace CaltaLio
 
         string GetHtmlText(string fileName)
         {
-            string htmlText = "";
             var assembly = typeof(HtmlContentPage).GetTypeInfo().Assembly;
             // The file name is resolved as an embedded resource under the CaltaLio.ContentHtml
             // prefix, so it must match the resource name exactly, including case and extension.
@@ -51,10 +48,9 @@ namespace CaltaLio
             {
                 using (var reader = new StreamReader(stream))
                 {
-                    htmlText = reader.ReadToEnd();
+                    return reader.ReadToEnd();
                 }
             }
-            return htmlText;
         }
 
         async void Calculators_Tapped(object sender, EventArgs e)
