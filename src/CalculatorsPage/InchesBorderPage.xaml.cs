@@ -107,25 +107,25 @@ namespace CaltaLio.CalculatorsPage
                 return;
             }
 
-            var tmpQw = 0.0;
+            var width = 0.0;
             // TryParse without a provider reads the text in the current culture's number format.
-            if (!double.TryParse(QuiltWidth, out tmpQw))
+            if (!double.TryParse(QuiltWidth, out width))
             {
                 IsResultVisible = false;
                 Result = invalidMsg;
                 return;
             }
 
-            var tmpQh = 0.0;
-            if (!double.TryParse(QuiltHeight, out tmpQh))
+            var height = 0.0;
+            if (!double.TryParse(QuiltHeight, out height))
             {
                 IsResultVisible = false;
                 Result = invalidMsg;
                 return;
             }
 
-            var tmpBw = 0.0;
-            if (!double.TryParse(BorderWidth, out tmpBw))
+            var border = 0.0;
+            if (!double.TryParse(BorderWidth, out border))
             {
                 IsResultVisible = false;
                 Result = invalidMsg;
@@ -135,7 +135,7 @@ namespace CaltaLio.CalculatorsPage
             IsResultVisible = true;
             // Border strip is the perimeter plus four border widths for the corners. For example,
             // 60 by 80 with a 5 border gives 120 + 160 + 20 = 300, shown as 300.00".
-            Result = string.Format("{0:F2}\"", tmpQw * 2 + tmpQh * 2 + tmpBw * 4);
+            Result = string.Format("{0:F2}\"", width * 2 + height * 2 + border * 4);
         }
     }
 }

@@ -107,10 +107,10 @@ namespace CaltaLio.CalculatorsPage
                 return;
             }
 
-            var quiltWidth = 0.0;
+            var width = 0.0;
             // Parsing follows the current culture's decimal separator. Width may be fractional;
             // piece and seam counts must parse as whole numbers.
-            if (!double.TryParse(QuiltWidth, out quiltWidth))
+            if (!double.TryParse(QuiltWidth, out width))
             {
                 IsResultVisible = false;
                 Result = invalidMessage;
@@ -138,7 +138,7 @@ namespace CaltaLio.CalculatorsPage
 
             IsResultVisible = true;
             // Each seam takes off half an inch, e.g. 4.5 × 6 − 0.5 × 5 = 24.50".
-            Result = $"{quiltWidth * quiltNum - 0.5 * seamsNum:F2}\"";
+            Result = $"{width * quiltNum - 0.5 * seamsNum:F2}\"";
         }
     }
 }
